@@ -446,10 +446,12 @@ namespace Dratara.Reference
             Font fh;
             // This test relies on the numeric order of the CODE_ constants: EAN8 through UPCE are
             // 1000 to 1005.
+            // The size in points becomes millimetres in world units, which the drawing's millimetre
+            // transform scales on GDI+ and libgdiplus alike.
             if (CurrentCode <= CODE_UPCE)
-                fh = new Font(HumanReadableFont, EANFontSize * (ModuleWidth / 0.33f));
+                fh = new Font(HumanReadableFont, EANFontSize * (ModuleWidth / 0.33f) * 25.4f / 72, GraphicsUnit.World);
             else
-                fh = new Font(HumanReadableFont, HumanReadableSize);
+                fh = new Font(HumanReadableFont, HumanReadableSize * 25.4f / 72, GraphicsUnit.World);
             g.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
             SolidBrush sb = new SolidBrush(Color.Black);
             if (Over.Length > 0)
