@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Linq;
 using ZXing.Common;
 
 namespace Dratara.Reference
@@ -71,6 +72,51 @@ namespace Dratara.Reference
             List<Tuple<string, float, float>> texts = new List<Tuple<string, float, float>>();
             if (HumanReadable) texts.Add(Tuple.Create(text, w / 2, h + 0.2f * TextSize()));
             return DrawSymbol(resolution, w, h + (HumanReadable ? 1.4f * TextSize() : 0), bars, false, texts);
+        }
+
+        /// <summary>
+        /// Draws an EAN or UPC symbol from its modules m: the digit groups (nLeft digits from module
+        /// left, nRight from module right) are ModuleHeight high with their digits under them, the
+        /// guard bars reach down into the digit row, lead and trail stand left and right of the
+        /// symbol, above over it. Addon, 2 or 5 digits, is drawn 9 modules right of it.
+        /// </summary>
+        public static Bitmap DrawEAN(float resolution, bool[] m, string lead, string digits, string trail, int left, int nLeft, int right, int nRight, string above)
+        {
+            float X = ModuleWidth, H = ModuleHeight, th = TextSize(), y = above == null ? 0 : 1.2f * th, x0 = 7 * X;
+            List<RectangleF> bars = new List<RectangleF>();
+            List<Tuple<string, float, float>> texts = new List<Tuple<string, float, float>>();
+            int[] cuts = { 0, left, left + 7 * nLeft, right, right + 7 * nRight, m.Length };
+            for (int s = 0; s < 5; s++)
+                AddBars(bars, Runs(m.Skip(cuts[s]).Take(cuts[s + 1] - cuts[s]).ToArray(), 0), x0 + cuts[s] * X, y, s % 2 == 1 ? H : H + th / 2);
+            for (int i = 0; i < digits.Length; i++)
+                texts.Add(Tuple.Create(digits.Substring(i, 1), x0 + ((i < nLeft ? left + 7 * i : right + 7 * (i - nLeft)) + 3.5f) * X, y + H));
+            texts.Add(Tuple.Create(lead, x0 - 4 * X, y + H));
+            texts.Add(Tuple.Create(trail, x0 + (m.Length + 4) * X, y + H));
+            if (above != null) texts.Add(Tuple.Create(above, x0 + m.Length * X / 2, 0f));
+            float w = x0 + m.Length * X + 7 * X;
+            if (Addon.Length > 0)
+            {
+                if ((Addon.Length != 2 && Addon.Length != 5) || !ulong.TryParse(Addon, out ulong v))
+                    throw new ArgumentException("The add-on has 2 or 5 digits.");
+                // EAN-2 takes its parities from the value mod 4, EAN-5 from its weighted check digit.
+                int sum = 0;
+                for (int i = 0; i < Addon.Length; i++) sum += (Addon[i] - '0') * (i % 2 == 0 ? 3 : 9);
+                int parity = Addon.Length == 2 ? (int)(v % 4) : new[] { 24, 20, 18, 17, 12, 6, 3, 10, 9, 5 }[sum % 10];
+                int[] codeA = { 0x0D, 0x19, 0x13, 0x3D, 0x23, 0x31, 0x2F, 0x3B, 0x37, 0x0B };
+                List<bool> a = new List<bool> { true, false, true, true };
+                for (int i = 0; i < Addon.Length; i++)
+                {
+                    if (i > 0) a.AddRange(new[] { false, true });
+                    int d = codeA[Addon[i] - '0'];
+                    bool g = ((parity >> (Addon.Length - 1 - i)) & 1) == 1;
+                    for (int j = 0; j < 7; j++) a.Add(g ? ((d >> j) & 1) == 0 : ((d >> (6 - j)) & 1) == 1);
+                }
+                float xa = w + 2 * X;
+                AddBars(bars, Runs(a.ToArray(), 0), xa, y + 1.2f * th, H - 0.7f * th);
+                texts.Add(Tuple.Create(Addon, xa + a.Count * X / 2, y));
+                w = xa + (a.Count + 5) * X;
+            }
+            return DrawSymbol(resolution, w, y + H + 1.1f * th, bars, false, texts);
         }
 
         /// <summary>

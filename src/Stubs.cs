@@ -2,8 +2,6 @@ using System;
 using System.Drawing;
 namespace Dratara.Reference
 {
-    internal class CodeEAN { public Bitmap CodeEAN_createCode(float r, int c) { throw new NotImplementedException(); } }
-    internal class CodeUPC { public Bitmap CodeUPC_createCode(float r) { throw new NotImplementedException(); } }
     internal class Code39 { public Bitmap Code39_createCode(float r) { throw new NotImplementedException(); } public Bitmap CodePZN_createCode(float r) { throw new NotImplementedException(); } public Bitmap CodeLaetus_createCode(float r) { throw new NotImplementedException(); } }
     internal class Code25IL { public Bitmap Code25IL_createCode(float r) { throw new NotImplementedException(); } public Bitmap CodeITF14_createCode(float r) { throw new NotImplementedException(); } }
     internal class Code25IND { public Bitmap Code25IND_createCode(float r) { throw new NotImplementedException(); } }
