@@ -21,6 +21,7 @@ namespace Dratara.Reference.Tests
             reader.Options.PossibleFormats = new[] { format };
             reader.Options.TryHarder = true;
             reader.Options.AssumeGS1 = true;
+            reader.Options.ReturnCodabarStartEnd = true;
             Result r = reader.Decode(b);
             Assert.NotNull(r);
             return r;
