@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
+using ZXing;
 using ZXing.Common;
 
 namespace Dratara.Reference
@@ -154,16 +155,19 @@ namespace Dratara.Reference
         }
 
         /// <summary>
-        /// Draws a 2D code: each dark module of every step-th row of the matrix, ModuleWidth wide and
-        /// rowHeight high.
+        /// Encodes DataToEncode with a 2D writer, its ~ddd escapes expanded and its bytes taken as
+        /// ISO-8859-1, and draws each dark module ModuleWidth wide and rowHeight high.
         /// </summary>
-        public static Bitmap DrawMatrix(float resolution, BitMatrix m, int step, float rowHeight)
+        public static Bitmap DrawMatrix(float resolution, Writer writer, BarcodeFormat format, Dictionary<EncodeHintType, object> hints, float rowHeight)
         {
+            hints[EncodeHintType.CHARACTER_SET] = "ISO-8859-1";
+            hints[EncodeHintType.MARGIN] = 0;
+            BitMatrix m = writer.encode(System.Text.Encoding.GetEncoding(28591).GetString(processTilde(DataToEncode)), format, 0, 0, hints);
             List<RectangleF> modules = new List<RectangleF>();
-            for (int y = 0; y < m.Height; y += step)
+            for (int y = 0; y < m.Height; y++)
                 for (int x = 0; x < m.Width; x++)
-                    if (m[x, y]) modules.Add(new RectangleF(x * ModuleWidth, y / step * rowHeight, ModuleWidth, rowHeight));
-            return DrawSymbol(resolution, m.Width * ModuleWidth, m.Height / step * rowHeight, modules, true, new List<Tuple<string, float, float>>());
+                    if (m[x, y]) modules.Add(new RectangleF(x * ModuleWidth, y * rowHeight, ModuleWidth, rowHeight));
+            return DrawSymbol(resolution, m.Width * ModuleWidth, m.Height * rowHeight, modules, true, new List<Tuple<string, float, float>>());
         }
 
         /// <summary>

@@ -2,9 +2,5 @@ using System;
 using System.Drawing;
 namespace Dratara.Reference
 {
-    internal class Datamatrix { public Bitmap DM_createCode(float r) { throw new NotImplementedException(); } }
-    internal class PDF417 { public Bitmap PD_createCode(float r) { throw new NotImplementedException(); } }
-    internal class QR { public Bitmap QR_createCode(float r) { throw new NotImplementedException(); } }
-    internal class Aztec { public Bitmap AZ_createCode(float r) { throw new NotImplementedException(); } }
     internal class Databar { public Bitmap RSS14_createCode(float r) { throw new NotImplementedException(); } public Bitmap RSS14STO_createCode(float r) { throw new NotImplementedException(); } public Bitmap RSS14ST_createCode(float r) { throw new NotImplementedException(); } public Bitmap RSSLim_createCode(float r) { throw new NotImplementedException(); } public Bitmap RSSEX_createCode(float r) { throw new NotImplementedException(); } public Bitmap RSSEXST_createCode(float r) { throw new NotImplementedException(); } }
 }
