@@ -28,8 +28,18 @@ namespace Dratara.Reference
         /// </summary>
         public static Bitmap DrawSymbol(float resolution, float w, float h, List<RectangleF> bars, bool modules, List<Tuple<string, float, float>> texts)
         {
-            float th = TextSize(), top = MarginY + (Over.Length > 0 ? 2 * th : 0);
-            float width = w + 2 * MarginX, height = top + h + MarginY + (Under.Length > 0 ? 2 * th : 0);
+            float th = TextSize(), top = MarginY + (Over.Length > 0 ? 2 * th : 0), left = 0;
+            // The symbol widens where a text line is wider than it.
+            using (Bitmap one = new Bitmap(1, 1))
+            using (Graphics m = Graphics.FromImage(one))
+            using (Font big = new Font(HumanReadableFont, 100 * th, GraphicsUnit.World))
+                foreach (Tuple<string, float, float> t in texts)
+                {
+                    float half = m.MeasureString(t.Item1, big).Width / 200;
+                    left = Math.Max(left, half - t.Item2);
+                    w = Math.Max(w, t.Item2 + half);
+                }
+            float x0 = MarginX + left, width = w + left + 2 * MarginX, height = top + h + MarginY + (Under.Length > 0 ? 2 * th : 0);
             Bitmap b = new Bitmap((int)Math.Ceiling(width * resolution / 25.4f), (int)Math.Ceiling(height * resolution / 25.4f));
             b.SetResolution(resolution, resolution);
             using (Graphics g = Graphics.FromImage(b))
@@ -43,13 +53,13 @@ namespace Dratara.Reference
                 VectorHeader(0, 0, width, height);
                 foreach (RectangleF r in bars)
                 {
-                    RectangleF m = new RectangleF(r.X + MarginX, r.Y + top, r.Width, r.Height);
+                    RectangleF m = new RectangleF(r.X + x0, r.Y + top, r.Width, r.Height);
                     if (modules) AddModule(g, m, Reduction); else MakeBar(g, m, Reduction);
                 }
                 g.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
                 foreach (Tuple<string, float, float> t in texts)
                 {
-                    float x = MarginX + t.Item2 - g.MeasureString(t.Item1, big).Width / 200;
+                    float x = x0 + t.Item2 - g.MeasureString(t.Item1, big).Width / 200;
                     g.DrawString(t.Item1, f, Brushes.Black, x, top + t.Item3);
                     VectorText(t.Item1, x, top + t.Item3, HumanReadableFont, th);
                 }
@@ -70,6 +80,15 @@ namespace Dratara.Reference
             float w = AddBars(bars, widths, x0, frame, ModuleHeight) + x0, h = ModuleHeight + 2 * frame;
             if (frame > 0)
                 bars.AddRange(new[] { new RectangleF(0, 0, w, frame), new RectangleF(0, h - frame, w, frame), new RectangleF(0, 0, frame, h), new RectangleF(w - frame, 0, frame, h) });
+            return DrawText(resolution, bars, w, h, text);
+        }
+
+        /// <summary>
+        /// Draws bars that fill w by h millimetres, with the text centred under them when
+        /// HumanReadable.
+        /// </summary>
+        public static Bitmap DrawText(float resolution, List<RectangleF> bars, float w, float h, string text)
+        {
             List<Tuple<string, float, float>> texts = new List<Tuple<string, float, float>>();
             if (HumanReadable) texts.Add(Tuple.Create(text, w / 2, h + 0.2f * TextSize()));
             return DrawSymbol(resolution, w, h + (HumanReadable ? 1.4f * TextSize() : 0), bars, false, texts);

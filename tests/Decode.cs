@@ -8,6 +8,13 @@ namespace Dratara.Reference.Tests
 {
     static class Decode
     {
+        public static void Set(int code, string data)
+        {
+            Utility.Init();
+            Utility.CurrentCode = code;
+            Utility.DataToEncode = data;
+        }
+
         /// <summary>Renders the current settings through GetCode and reads the symbol back.</summary>
         public static Result Render(BarcodeFormat format)
         {

@@ -8,9 +8,7 @@ namespace Dratara.Reference.Tests
     {
         static Result Render(int code, string data, BarcodeFormat format, string addon = "")
         {
-            Utility.Init();
-            Utility.CurrentCode = code;
-            Utility.DataToEncode = data;
+            Decode.Set(code, data);
             Utility.Addon = addon;
             return Decode.Render(format);
         }

@@ -8,24 +8,17 @@ namespace Dratara.Reference.Tests
 {
     public class LinearTests
     {
-        static void Set(int code, string data)
-        {
-            Utility.Init();
-            Utility.CurrentCode = code;
-            Utility.DataToEncode = data;
-        }
-
         [Fact]
         public void Code128()
         {
-            Set(Utility.CODE_128, "ABC-123~009x");
+            Decode.Set(Utility.CODE_128, "ABC-123~009x");
             Assert.Equal("ABC-123\tx", Decode.Render(BarcodeFormat.CODE_128).Text);
         }
 
         [Fact]
         public void Gs1_128PutsFnc1FirstAndAfterVariableFields()
         {
-            Set(Utility.CODE_128GS1, "(01)09501101530008(10)AB-123(21)X~999Y");
+            Decode.Set(Utility.CODE_128GS1, "(01)09501101530008(10)AB-123(21)X~999Y");
             Result r = Decode.Render(BarcodeFormat.CODE_128);
             Assert.Equal("]C1010950110153000810AB-123|21X|Y", r.Text.Replace('\u001d', '|'));
         }
@@ -41,37 +34,37 @@ namespace Dratara.Reference.Tests
         [Fact]
         public void Code39WithCheckPznAndLaetus()
         {
-            Set(Utility.CODE_39, "CODE-39");
+            Decode.Set(Utility.CODE_39, "CODE-39");
             Utility.Checksum = true;
             Assert.Equal("CODE-39P", Decode.Render(BarcodeFormat.CODE_39).Text);
-            Set(Utility.CODE_PZN, "123456");
+            Decode.Set(Utility.CODE_PZN, "123456");
             Assert.Equal("-1234562", Decode.Render(BarcodeFormat.CODE_39).Text);
-            Set(Utility.CODE_LAETUS, "1234");
+            Decode.Set(Utility.CODE_LAETUS, "1234");
             Assert.Equal("NNWWNWNNWW", Bars());
         }
 
         [Fact]
         public void Interleaved2of5AndItf14()
         {
-            Set(Utility.CODE_25IL, "12345");
+            Decode.Set(Utility.CODE_25IL, "12345");
             Assert.Equal("012345", Decode.Render(BarcodeFormat.ITF).Text);
-            Set(Utility.CODE_ITF14, "1234567890123");
+            Decode.Set(Utility.CODE_ITF14, "1234567890123");
             Assert.Equal("12345678901231", Decode.Render(BarcodeFormat.ITF).Text);
         }
 
         [Fact]
         public void Industrial2of5()
         {
-            Set(Utility.CODE_25IND, "12345");
+            Decode.Set(Utility.CODE_25IND, "12345");
             Assert.Equal("WWN" + "WNNNW" + "NWNNW" + "WWNNN" + "NNWNW" + "WNWNN" + "WNW", Bars());
         }
 
         [Fact]
         public void Codabar()
         {
-            Set(Utility.CODE_CODABAR, "A40156B");
+            Decode.Set(Utility.CODE_CODABAR, "A40156B");
             Assert.Equal("A40156B", Decode.Render(BarcodeFormat.CODABAR).Text);
-            Set(Utility.CODE_CODABAR, "40156");
+            Decode.Set(Utility.CODE_CODABAR, "40156");
             Assert.Equal("A40156A", Decode.Render(BarcodeFormat.CODABAR).Text);
         }
 
@@ -84,7 +77,7 @@ namespace Dratara.Reference.Tests
         [InlineData(Utility.CODE_CODABAR, "A12*B")]
         public void DataTheCodeCannotTakeIsRefused(int code, string data)
         {
-            Set(code, data);
+            Decode.Set(code, data);
             Assert.Throws<ArgumentException>(() => Utility.GetCode(300));
         }
     }

@@ -7,24 +7,17 @@ namespace Dratara.Reference.Tests
 {
     public class MatrixTests
     {
-        static void Set(int code, string data)
-        {
-            Utility.Init();
-            Utility.CurrentCode = code;
-            Utility.DataToEncode = data;
-        }
-
         [Fact]
         public void DataMatrixWithAnEscape()
         {
-            Set(Utility.CODE_DATAMATRIX, "Hello ~065");
+            Decode.Set(Utility.CODE_DATAMATRIX, "Hello ~065");
             Assert.Equal("Hello A", Decode.Render(BarcodeFormat.DATA_MATRIX).Text);
         }
 
         [Fact]
         public void Pdf417HasTheColumnsAsked()
         {
-            Set(Utility.CODE_PDF417, "PDF417-TEST-12345");
+            Decode.Set(Utility.CODE_PDF417, "PDF417-TEST-12345");
             Utility.RequestCols = 3;
             using (Bitmap b = Utility.GetCode(300))
             {
@@ -37,7 +30,7 @@ namespace Dratara.Reference.Tests
         [Fact]
         public void QrAtTheLevelAskedWithTheSameModulesInSvg()
         {
-            Set(Utility.CODE_QR, "https://example.org/x");
+            Decode.Set(Utility.CODE_QR, "https://example.org/x");
             Utility.QrECC = Utility.QUALITY_H;
             using (Bitmap b = Utility.GetCode(300))
             {
@@ -53,7 +46,7 @@ namespace Dratara.Reference.Tests
         [Fact]
         public void AztecWithItsErrorCorrection()
         {
-            Set(Utility.CODE_AZTEC, "Aztec 2D");
+            Decode.Set(Utility.CODE_AZTEC, "Aztec 2D");
             Utility.AztecECC = 50;
             Assert.Equal("Aztec 2D", Decode.Render(BarcodeFormat.AZTEC).Text);
         }

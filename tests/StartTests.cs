@@ -1,5 +1,6 @@
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 using ZXing;
@@ -21,6 +22,29 @@ namespace Dratara.Reference.Tests
                 for (int x = 1; x < b.Width; x++)
                     if (b.GetPixel(x, b.Height / 3).R < 128 && b.GetPixel(x - 1, b.Height / 3).R >= 128) bars++;
                 Assert.Equal(bars, Regex.Matches(File.ReadAllText(svg), "<rect ").Count);
+            }
+        }
+
+        [Fact]
+        public void EpsAndJpegWithCropMarksAndOverUnderText()
+        {
+            string eps = Path.GetTempFileName(), jpg = Path.GetTempFileName();
+            string[] args = { "DataToEncode=ABC-123", "BoundingBox=True", "Over=Top", "Under=Bottom", "HumanReadable=False" };
+            Assert.Equal(0, Program.Main(args.Concat(new[] { "OutputFormat=FORMAT_EPS", eps }).ToArray()));
+            Assert.Equal(0, Program.Main(args.Concat(new[] { "OutputFormat=FORMAT_JPEG", jpg }).ToArray()));
+            string text = File.ReadAllText(eps);
+            Assert.StartsWith("%!PS-Adobe", text);
+            Assert.Contains("(Top) show", text);
+            Assert.Contains("(Bottom) show", text);
+            using (Bitmap b = new Bitmap(jpg))
+            {
+                Assert.Equal("ABC-123", Decode.Read(b, BarcodeFormat.CODE_128).Text);
+                Assert.True(b.GetPixel(1, 1).R < 128 && b.GetPixel(b.Width - 2, b.Height - 2).R < 128);
+                int dark = 0;
+                for (int y = 0; y < b.Height * 2 / 10; y++)
+                    for (int x = b.Width / 3; x < b.Width * 2 / 3; x++)
+                        if (b.GetPixel(x, y).R < 128) dark++;
+                Assert.True(dark > 0);
             }
         }
 
