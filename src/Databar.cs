@@ -92,7 +92,6 @@ namespace Dratara.Reference
             int perRow = Utility.SymbolsPerRow / 2, pairs = (chars.Count + 1) / 2, rows = (pairs + perRow - 1) / perRow;
             List<bool[]> r = new List<bool[]>();
             List<float> h = new List<float>();
-            List<int> finders = null;
             for (int i = 0; i < rows; i++)
             {
                 // Even rows read right to left when a row holds an even number of pairs, but not a

@@ -16,7 +16,6 @@ namespace Dratara.Reference
         public static int Main(string[] args)
         {
             Utility.Init();
-            Utility.Eval = !File.Exists(Utility.Storage) || !Utility.Verify(File.ReadAllText(Utility.Storage).Trim().Split('-'));
             bool save = false;
             string outfile = null;
             try
@@ -36,6 +35,8 @@ namespace Dratara.Reference
                     FieldInfo c = typeof(Utility).GetField(value, BindingFlags.Public | BindingFlags.Static);
                     p.SetValue(null, c != null && c.IsLiteral ? c.GetValue(null) : Convert.ChangeType(value, p.PropertyType, CultureInfo.InvariantCulture));
                 }
+                // After the arguments, so that no Name=value sets it.
+                Utility.Eval = !File.Exists(Utility.Storage) || !Utility.Verify(File.ReadAllText(Utility.Storage).Trim().Split('-'));
                 if (save) Utility.SaveDefaults();
                 if (outfile == null)
                 {

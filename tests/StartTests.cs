@@ -76,7 +76,7 @@ namespace Dratara.Reference.Tests
         public void WithoutAValidKeyItRunsInEvaluationMode()
         {
             Assert.False(File.Exists(Utility.Storage));
-            Program.Main(new[] { "save" });
+            Program.Main(new[] { "save", "Eval=False" });
             Assert.True(Utility.Eval);
             Assert.False(Utility.Verify("AAAAA-BBBBB-CCCCC-DDDDD".Split('-')));
             Assert.False(Utility.Verify("AAAAA-BBBBB-CCCCC-DDDDD-EEEE".Split('-')));
