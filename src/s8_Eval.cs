@@ -405,34 +405,37 @@ namespace Dratara.Reference
             // last pixel column and row.
             float width = code.Width - 1;
             float height = code.Height - 1;
+            Pen pen = new Pen(Color.Black, disp2);
 
-            g.DrawLine(new Pen(Color.Black, disp2),
+            g.DrawLine(pen,
                          new PointF(0, disp1),
                          new PointF(0, 0));
-            g.DrawLine(new Pen(Color.Black, disp2),
+            g.DrawLine(pen,
                          new PointF(0, 0),
                          new PointF(disp1, 0));
 
-            g.DrawLine(new Pen(Color.Black, disp2),
+            g.DrawLine(pen,
                          new PointF(width, disp1),
                          new PointF(width, 0));
-            g.DrawLine(new Pen(Color.Black, disp2),
+            g.DrawLine(pen,
                          new PointF(width, 0),
                          new PointF(width - disp1, 0));
 
-            g.DrawLine(new Pen(Color.Black, disp2),
+            g.DrawLine(pen,
                          new PointF(width, height - disp1),
                          new PointF(width, height));
-            g.DrawLine(new Pen(Color.Black, disp2),
+            g.DrawLine(pen,
                          new PointF(width, height),
                          new PointF(width - disp1, height));
 
-            g.DrawLine(new Pen(Color.Black, disp2),
+            g.DrawLine(pen,
                          new PointF(0, height - disp1),
                          new PointF(0, height));
-            g.DrawLine(new Pen(Color.Black, disp2),
+            g.DrawLine(pen,
                          new PointF(0, height),
                          new PointF(disp1, height));
+            pen.Dispose();
+            g.Dispose();
         }
 
         /// <summary>
@@ -472,6 +475,8 @@ namespace Dratara.Reference
                 g.DrawString(Under, fh, sb, new PointF(add, dur));
                 VectorText(Under, add, height - 1.5f * height_text, "Name", height_text);
             }
+            sb.Dispose();
+            fh.Dispose();
         }
 
         public static void MakeEval(Bitmap b)
@@ -521,8 +526,8 @@ namespace Dratara.Reference
             rect2.Y = rect.Y + 0;
             rect2.Width = width;
             rect2.Height = rect.Height;
-            SolidBrush sb = new SolidBrush(Color.Black);
-            g.FillRectangle(sb, rect2);
+            using (SolidBrush sb = new SolidBrush(Color.Black))
+                g.FillRectangle(sb, rect2);
             VectorBar(rect2.Left, rect2.Top, rect2.Size.Width, rect2.Size.Height);
         }
 
@@ -542,8 +547,8 @@ namespace Dratara.Reference
             rect2.Y = rect.Y + y;
             rect2.Width = width;
             rect2.Height = height;
-            SolidBrush sb = new SolidBrush(Color.Black);
-            g.FillRectangle(sb, rect2);
+            using (SolidBrush sb = new SolidBrush(Color.Black))
+                g.FillRectangle(sb, rect2);
             VectorBar(rect2.Left, rect2.Top, rect2.Size.Width, rect2.Size.Height);
         }
 
