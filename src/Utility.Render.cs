@@ -227,8 +227,8 @@ namespace Dratara.Reference
             _addon = Barcode.Properties.Settings.Default.addon;
             _gs1 = (_currentCode == CODE_128GS1);
             _requestCols = -1;
-            _qrECC = 0;
-            // Aztec error correction starts at 23 and QR at 0 (QUALITY_M); neither is restored
+            _qrECC = QUALITY_M;
+            // Aztec error correction starts at 23 and QR at QUALITY_M; neither is restored
             // from settings.
             _aztecECC = 23;
             _symbolsPerRow = Barcode.Properties.Settings.Default.databarSymbols;
@@ -377,7 +377,7 @@ namespace Dratara.Reference
             }
             // Crop marks are drawn only on a bitmap that was actually produced; a null result
             // skips them.
-            if ((BoundingBox == true) && (b != null))
+            if (BoundingBox && b != null)
             {
                 doBoundingBox(b, resolution);
             }
@@ -396,8 +396,7 @@ namespace Dratara.Reference
         private static void
             doBoundingBox(Bitmap code, float resolution)
         {
-            Graphics g;
-            g = Graphics.FromImage(code);
+            Graphics g = Graphics.FromImage(code);
 
             float disp1 = 5 * (resolution / 25.4f);
             float disp2 = 0.3f * (resolution / 25.4f);
@@ -523,7 +522,7 @@ namespace Dratara.Reference
             float width = (rect.Width - rect.Width * (reduction / 200.0f));
             RectangleF rect2 = new RectangleF();
             rect2.X = rect.X + x;
-            rect2.Y = rect.Y + 0;
+            rect2.Y = rect.Y;
             rect2.Width = width;
             rect2.Height = rect.Height;
             using (SolidBrush sb = new SolidBrush(Color.Black))

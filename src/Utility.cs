@@ -22,14 +22,14 @@ namespace Dratara.Reference
                     {
                         // Non-digit characters after ~ make Convert throw a FormatException, which
                         // is not caught here.
-                        int dec = Convert.ToInt32(new string(new char[3] { rawdata[n + 1], rawdata[n + 2], rawdata[n + 3] }), 10);
+                        int dec = Convert.ToInt32(rawdata.Substring(n + 1, 3), 10);
                         if (dec > 0 && dec <= 127)
                         {
                             data1[m] = (byte)dec; m++;
                         }
                         if (dec == 999)             // non-data flag
                         {
-                            data1[m] = (byte)(0x86); m++;
+                            data1[m] = (byte)0x86; m++;
                         }
                         n += 3; // tilde + three numbers -> 4 chars
                     }
@@ -48,7 +48,7 @@ namespace Dratara.Reference
             // The output can only be shorter than the input, so it is trimmed to the bytes
             // actually written.
             byte[] r = new byte[m];
-            System.Array.Copy((Array)data1, (Array)r, m);
+            Array.Copy(data1, r, m);
             return r;
         }
     }
