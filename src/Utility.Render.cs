@@ -398,41 +398,41 @@ namespace Dratara.Reference
         {
             Graphics g = Graphics.FromImage(code);
 
-            float disp1 = 5 * (resolution / 25.4f);
-            float disp2 = 0.3f * (resolution / 25.4f);
+            float arm = 5 * (resolution / 25.4f);
+            float thickness = 0.3f * (resolution / 25.4f);
             // The right and bottom edges sit at Width - 1 and Height - 1, so the marks land on the
             // last pixel column and row.
             float width = code.Width - 1;
             float height = code.Height - 1;
-            Pen pen = new Pen(Color.Black, disp2);
+            Pen pen = new Pen(Color.Black, thickness);
 
             g.DrawLine(pen,
-                         new PointF(0, disp1),
+                         new PointF(0, arm),
                          new PointF(0, 0));
             g.DrawLine(pen,
                          new PointF(0, 0),
-                         new PointF(disp1, 0));
+                         new PointF(arm, 0));
 
             g.DrawLine(pen,
-                         new PointF(width, disp1),
+                         new PointF(width, arm),
                          new PointF(width, 0));
             g.DrawLine(pen,
                          new PointF(width, 0),
-                         new PointF(width - disp1, 0));
+                         new PointF(width - arm, 0));
 
             g.DrawLine(pen,
-                         new PointF(width, height - disp1),
+                         new PointF(width, height - arm),
                          new PointF(width, height));
             g.DrawLine(pen,
                          new PointF(width, height),
-                         new PointF(width - disp1, height));
+                         new PointF(width - arm, height));
 
             g.DrawLine(pen,
-                         new PointF(0, height - disp1),
+                         new PointF(0, height - arm),
                          new PointF(0, height));
             g.DrawLine(pen,
                          new PointF(0, height),
-                         new PointF(disp1, height));
+                         new PointF(arm, height));
             pen.Dispose();
             g.Dispose();
         }
@@ -445,37 +445,37 @@ namespace Dratara.Reference
         public static void
             doOverUnder(Graphics g, float width, float height, float resolution, float height_text)
         {
-            Font fh;
+            Font font;
             // This test relies on the numeric order of the CODE_ constants: EAN8 through UPCE are
             // 1000 to 1005.
             // The size in points becomes millimetres in world units, which the drawing's millimetre
             // transform scales on GDI+ and libgdiplus alike.
             if (CurrentCode <= CODE_UPCE)
-                fh = new Font(HumanReadableFont, EANFontSize * (ModuleWidth / 0.33f) * 25.4f / 72, GraphicsUnit.World);
+                font = new Font(HumanReadableFont, EANFontSize * (ModuleWidth / 0.33f) * 25.4f / 72, GraphicsUnit.World);
             else
-                fh = new Font(HumanReadableFont, HumanReadableSize * 25.4f / 72, GraphicsUnit.World);
+                font = new Font(HumanReadableFont, HumanReadableSize * 25.4f / 72, GraphicsUnit.World);
             g.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
             SolidBrush sb = new SolidBrush(Color.Black);
             if (Over.Length > 0)
             {
-                SizeF sz = g.MeasureString(Over, fh);
-                float dur = 0.5f * height_text;
-                float add = (width - sz.Width) / 2;
-                g.DrawString(Over, fh, sb, new PointF(add, dur));
+                SizeF sz = g.MeasureString(Over, font);
+                float y = 0.5f * height_text;
+                float x = (width - sz.Width) / 2;
+                g.DrawString(Over, font, sb, new PointF(x, y));
                 // The vector copy takes a y of 1.5, not the y used for the bitmap text, and uses
                 // height_text as the font size.
-                VectorText(Over, add, 1.5f, "Name", height_text);
+                VectorText(Over, x, 1.5f, "Name", height_text);
             }
             if (Under.Length > 0)
             {
-                SizeF sz = g.MeasureString(Under, fh);
-                float dur = height - 1.5f * height_text;
-                float add = (width - sz.Width) / 2;
-                g.DrawString(Under, fh, sb, new PointF(add, dur));
-                VectorText(Under, add, height - 1.5f * height_text, "Name", height_text);
+                SizeF sz = g.MeasureString(Under, font);
+                float y = height - 1.5f * height_text;
+                float x = (width - sz.Width) / 2;
+                g.DrawString(Under, font, sb, new PointF(x, y));
+                VectorText(Under, x, height - 1.5f * height_text, "Name", height_text);
             }
             sb.Dispose();
-            fh.Dispose();
+            font.Dispose();
         }
 
         public static void MakeEval(Bitmap b)
@@ -686,23 +686,23 @@ namespace Dratara.Reference
         public static void
             VectorFooter()
         {
-            float dist, diameter;
+            float arm, stroke;
 
             if (BoundingBox)
             {
-                dist = 5f * (72 / 25.4f);
-                diameter = 0.25f;
+                arm = 5f * (72 / 25.4f);
+                stroke = 0.25f;
 
                 // EPS
-                float xc, yc;
+                float top, right;
                 float h;
-                xc = _bbHeight * (72 / 25.4f);
-                yc = _bbWidth * (72 / 25.4f);
-                h = diameter * (72 / 25.4f);
-                _eps = _eps + String.Format(_usCulture, "{0:F4} {1:F4} mo 0 {2:F4} rl {3:F4} 0 rl {4:F4} sl st\r\n", h / 2, dist + h / 2, -dist, dist, h);
-                _eps = _eps + String.Format(_usCulture, "{0:F4} {1:F4} mo 0 {2:F4} rl {3:F4} 0 rl {4:F4} sl st\r\n", h / 2, xc - (dist + h / 2), dist, dist, h);
-                _eps = _eps + String.Format(_usCulture, "{0:F4} {1:F4} mo {2:F4} 0 rl 0 {3:F4} rl {4:F4} sl st\r\n", yc - (dist + h / 2), xc - h / 2, dist, -dist, h);
-                _eps = _eps + String.Format(_usCulture, "{0:F4} {1:F4} mo 0 {2:F4} rl {3:F4} 0 rl {4:F4} sl st\r\n", yc - h / 2, dist, -(dist - h / 2), -dist, h);
+                top = _bbHeight * (72 / 25.4f);
+                right = _bbWidth * (72 / 25.4f);
+                h = stroke * (72 / 25.4f);
+                _eps = _eps + String.Format(_usCulture, "{0:F4} {1:F4} mo 0 {2:F4} rl {3:F4} 0 rl {4:F4} sl st\r\n", h / 2, arm + h / 2, -arm, arm, h);
+                _eps = _eps + String.Format(_usCulture, "{0:F4} {1:F4} mo 0 {2:F4} rl {3:F4} 0 rl {4:F4} sl st\r\n", h / 2, top - (arm + h / 2), arm, arm, h);
+                _eps = _eps + String.Format(_usCulture, "{0:F4} {1:F4} mo {2:F4} 0 rl 0 {3:F4} rl {4:F4} sl st\r\n", right - (arm + h / 2), top - h / 2, arm, -arm, h);
+                _eps = _eps + String.Format(_usCulture, "{0:F4} {1:F4} mo 0 {2:F4} rl {3:F4} 0 rl {4:F4} sl st\r\n", right - h / 2, arm, -(arm - h / 2), -arm, h);
 
             }
 
@@ -712,18 +712,16 @@ namespace Dratara.Reference
             // SVG
             if (BoundingBox)
             {
-                // In the SVG block, dist holds the stroke width and diameter holds the 5 mm arm
-                // length.
-                dist = 0.25f;
-                diameter = 5f;
-                _svg = _svg + String.Format(_usCulture, "    <line x1=\"{0:F4}mm\" y1=\"{1:F4}mm\" x2=\"{2:F4}mm\" y2=\"{3:F4}mm\" stroke-width=\"{4:F4}mm\"/>\r\n", 0, diameter, 0, 0, dist);
-                _svg = _svg + String.Format(_usCulture, "    <line x1=\"{0:F4}mm\" y1=\"{1:F4}mm\" x2=\"{2:F4}mm\" y2=\"{3:F4}mm\" stroke-width=\"{4:F4}mm\"/>\r\n", 0, 0, diameter, 0, dist);
-                _svg = _svg + String.Format(_usCulture, "    <line x1=\"{0:F4}mm\" y1=\"{1:F4}mm\" x2=\"{2:F4}mm\" y2=\"{3:F4}mm\" stroke-width=\"{4:F4}mm\"/>\r\n", _bbWidth - dist, diameter, _bbWidth - dist, 0, dist);
-                _svg = _svg + String.Format(_usCulture, "    <line x1=\"{0:F4}mm\" y1=\"{1:F4}mm\" x2=\"{2:F4}mm\" y2=\"{3:F4}mm\" stroke-width=\"{4:F4}mm\"/>\r\n", _bbWidth - dist, 0, _bbWidth - diameter, 0, dist);
-                _svg = _svg + String.Format(_usCulture, "    <line x1=\"{0:F4}mm\" y1=\"{1:F4}mm\" x2=\"{2:F4}mm\" y2=\"{3:F4}mm\" stroke-width=\"{4:F4}mm\"/>\r\n", diameter, _bbHeight - dist, 0, _bbHeight - dist, dist);
-                _svg = _svg + String.Format(_usCulture, "    <line x1=\"{0:F4}mm\" y1=\"{1:F4}mm\" x2=\"{2:F4}mm\" y2=\"{3:F4}mm\" stroke-width=\"{4:F4}mm\"/>\r\n", 0, _bbHeight - dist, 0, _bbHeight - diameter, dist);
-                _svg = _svg + String.Format(_usCulture, "    <line x1=\"{0:F4}mm\" y1=\"{1:F4}mm\" x2=\"{2:F4}mm\" y2=\"{3:F4}mm\" stroke-width=\"{4:F4}mm\"/>\r\n", _bbWidth - dist, _bbHeight - diameter, _bbWidth - dist, _bbHeight - dist / 2, dist);
-                _svg = _svg + String.Format(_usCulture, "    <line x1=\"{0:F4}mm\" y1=\"{1:F4}mm\" x2=\"{2:F4}mm\" y2=\"{3:F4}mm\" stroke-width=\"{4:F4}mm\"/>\r\n", _bbWidth - dist, _bbHeight - dist, _bbWidth - diameter, _bbHeight - dist, dist);
+                stroke = 0.25f;
+                arm = 5f;
+                _svg = _svg + String.Format(_usCulture, "    <line x1=\"{0:F4}mm\" y1=\"{1:F4}mm\" x2=\"{2:F4}mm\" y2=\"{3:F4}mm\" stroke-width=\"{4:F4}mm\"/>\r\n", 0, arm, 0, 0, stroke);
+                _svg = _svg + String.Format(_usCulture, "    <line x1=\"{0:F4}mm\" y1=\"{1:F4}mm\" x2=\"{2:F4}mm\" y2=\"{3:F4}mm\" stroke-width=\"{4:F4}mm\"/>\r\n", 0, 0, arm, 0, stroke);
+                _svg = _svg + String.Format(_usCulture, "    <line x1=\"{0:F4}mm\" y1=\"{1:F4}mm\" x2=\"{2:F4}mm\" y2=\"{3:F4}mm\" stroke-width=\"{4:F4}mm\"/>\r\n", _bbWidth - stroke, arm, _bbWidth - stroke, 0, stroke);
+                _svg = _svg + String.Format(_usCulture, "    <line x1=\"{0:F4}mm\" y1=\"{1:F4}mm\" x2=\"{2:F4}mm\" y2=\"{3:F4}mm\" stroke-width=\"{4:F4}mm\"/>\r\n", _bbWidth - stroke, 0, _bbWidth - arm, 0, stroke);
+                _svg = _svg + String.Format(_usCulture, "    <line x1=\"{0:F4}mm\" y1=\"{1:F4}mm\" x2=\"{2:F4}mm\" y2=\"{3:F4}mm\" stroke-width=\"{4:F4}mm\"/>\r\n", arm, _bbHeight - stroke, 0, _bbHeight - stroke, stroke);
+                _svg = _svg + String.Format(_usCulture, "    <line x1=\"{0:F4}mm\" y1=\"{1:F4}mm\" x2=\"{2:F4}mm\" y2=\"{3:F4}mm\" stroke-width=\"{4:F4}mm\"/>\r\n", 0, _bbHeight - stroke, 0, _bbHeight - arm, stroke);
+                _svg = _svg + String.Format(_usCulture, "    <line x1=\"{0:F4}mm\" y1=\"{1:F4}mm\" x2=\"{2:F4}mm\" y2=\"{3:F4}mm\" stroke-width=\"{4:F4}mm\"/>\r\n", _bbWidth - stroke, _bbHeight - arm, _bbWidth - stroke, _bbHeight - stroke / 2, stroke);
+                _svg = _svg + String.Format(_usCulture, "    <line x1=\"{0:F4}mm\" y1=\"{1:F4}mm\" x2=\"{2:F4}mm\" y2=\"{3:F4}mm\" stroke-width=\"{4:F4}mm\"/>\r\n", _bbWidth - stroke, _bbHeight - stroke, _bbWidth - arm, _bbHeight - stroke, stroke);
 
             }
 
